@@ -2,6 +2,7 @@ namespace PRIDETIX.Co.In.DAL.Tests
 {
     using System;
     using System.Data;
+    using System.Data.SqlClient;
     using System.Linq;
     using PRIDETIX.Co.In.PresentationLayer;
     using Xunit;
@@ -34,6 +35,12 @@ namespace PRIDETIX.Co.In.DAL.Tests
             page.Action = "Update";
             page.PID = -1;
             Assert.Equal(0, dal.SavePageInfo(page));
+        }
+
+        [Fact]
+        public void AFailingProcedureReachesThePortal()
+        {
+            Assert.Throws<SqlException>(() => dal.SavePageInfo(new AddPageDom { PageName = new string('x', 300), Action = "Insert" }));
         }
 
         [Fact]

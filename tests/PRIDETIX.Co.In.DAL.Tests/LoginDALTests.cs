@@ -36,6 +36,8 @@ namespace PRIDETIX.Co.In.DAL.Tests
             Assert.Equal(id, row["Id"]);
             Assert.Equal("Acme", row["CompanyName"]);
             Assert.Empty(dal.LoginAccount(user.EmailId, "Secret2").Tables[0].Rows);
+            user.EmailId = new string('x', 300);
+            Assert.Equal(0, dal.SaveRegistration(user));
         }
 
         [Fact]
