@@ -192,7 +192,7 @@ namespace PRIDETIX.Co.In.Stubs.SqlServer
         /// <summary>
         /// Reads a parameter's TYPE_INFO: its type, its length, and a table's column types.
         /// </summary>
-        static (byte Type, int Length, List<(byte, int, List<object>)> Columns) ReadType(BinaryReader request)
+        static (byte Type, int Length, List<(byte Type, int Length)> Columns) ReadType(BinaryReader request)
         {
             byte type = request.ReadByte();
             switch (type)
@@ -214,12 +214,12 @@ namespace PRIDETIX.Co.In.Stubs.SqlServer
                     {
                         Text(request, request.ReadByte());
                     }
-                    var columns = new List<(byte, int, List<object>)>();
+                    var columns = new List<(byte Type, int Length)>();
                     for (int count = request.ReadUInt16(), i = 0; count != 0xFFFF && i < count; i++)
                     {
                         request.ReadBytes(6);
                         var column = ReadType(request);
-                        columns.Add((column.Type, column.Length, null));
+                        columns.Add((column.Type, column.Length));
                         Text(request, request.ReadByte());
                     }
                     request.ReadByte();
@@ -231,14 +231,14 @@ namespace PRIDETIX.Co.In.Stubs.SqlServer
         /// <summary>
         /// Reads a value of the type read; null for a null, a list of rows for a table.
         /// </summary>
-        static object ReadValue(BinaryReader request, (byte Type, int Length, List<(byte, int, List<object>)> Columns) type)
+        static object ReadValue(BinaryReader request, (byte Type, int Length, List<(byte Type, int Length)> Columns) type)
         {
             if (type.Type == 0xF3)
             {
                 List<object[]> rows = new List<object[]>();
                 while (request.ReadByte() == 1)
                 {
-                    rows.Add(type.Columns.Select(column => ReadValue(request, (column.Item1, column.Item2, null))).ToArray());
+                    rows.Add(type.Columns.Select(column => ReadValue(request, (column.Type, column.Length, null))).ToArray());
                 }
                 return rows;
             }
