@@ -107,17 +107,15 @@ namespace PRIDETIX.Co.In.Stubs.SqlServer
         static void Send(Stream stream, byte[] data)
         {
             byte id = 1;
-            for (int at = 0; at < data.Length || at == 0; at += 4088)
+            int at = 0;
+            do
             {
                 int size = Math.Min(4088, data.Length - at);
-                bool last = at + size >= data.Length;
-                stream.Write(new byte[] { 4, (byte)(last ? 1 : 0), (byte)((size + 8) >> 8), (byte)(size + 8), 0, 0, id++, 0 });
+                stream.Write(new byte[] { 4, (byte)(at + size == data.Length ? 1 : 0), (byte)((size + 8) >> 8), (byte)(size + 8), 0, 0, id++, 0 });
                 stream.Write(data, at, size);
-                if (last)
-                {
-                    break;
-                }
+                at += size;
             }
+            while (at < data.Length);
         }
 
         /// <summary>
@@ -142,7 +140,7 @@ namespace PRIDETIX.Co.In.Stubs.SqlServer
                 using (MySqlCommand command = new MySqlCommand(procedure, connection) { CommandType = CommandType.StoredProcedure })
                 {
                     connection.Open();
-                    MySqlCommand declared = new MySqlCommand("SELECT PARAMETER_NAME, PARAMETER_MODE FROM information_schema.PARAMETERS"
+                    using MySqlCommand declared = new MySqlCommand("SELECT PARAMETER_NAME, PARAMETER_MODE FROM information_schema.PARAMETERS"
                         + " WHERE SPECIFIC_SCHEMA = DATABASE() AND SPECIFIC_NAME = @name AND ORDINAL_POSITION > 0 ORDER BY ORDINAL_POSITION", connection);
                     declared.Parameters.AddWithValue("@name", procedure);
                     using (MySqlDataReader reader = declared.ExecuteReader())
