@@ -2,6 +2,7 @@ namespace PRIDETIX.Co.In.DAL.Tests
 {
     using System;
     using System.Data;
+    using System.Data.SqlClient;
     using System.Linq;
     using PRIDETIX.Co.In.PresentationLayer;
     using Xunit;
@@ -37,7 +38,7 @@ namespace PRIDETIX.Co.In.DAL.Tests
             Assert.Equal("Acme", row["CompanyName"]);
             Assert.Empty(dal.LoginAccount(user.EmailId, "Secret2").Tables[0].Rows);
             user.EmailId = new string('x', 300);
-            Assert.Equal(0, dal.SaveRegistration(user));
+            Assert.Throws<SqlException>(() => dal.SaveRegistration(user));
         }
 
         [Fact]

@@ -155,7 +155,7 @@ namespace PRIDETIX.Co.In.DAL
             }
             catch (Exception)
             {
-
+                throw;
             }
             return returnResult;
         }
