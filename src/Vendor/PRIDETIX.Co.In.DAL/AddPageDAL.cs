@@ -17,7 +17,6 @@ namespace PRIDETIX.Co.In.DAL
         /// <summary>
         /// Local private variables
         /// </summary>
-        string path = string.Empty;
         string strConn = string.Empty;
         string strLogPath = string.Empty;
 

@@ -7,8 +7,6 @@ namespace PRIDETIX.Co.In.DAL
 {
     public class LoginDAL : ILoginDAL
     {
-        private UserDOM userDom = new UserDOM();
-        private string path = string.Empty;
         private string strConn = string.Empty;
         private string strLogPath = string.Empty;
 
@@ -63,7 +61,6 @@ namespace PRIDETIX.Co.In.DAL
         {
             DBUtilSQL objDBUtil = new DBUtilSQL();
             DataSet loginDS = new DataSet();
-            UserDOM userDom = new UserDOM();
             try
             {
                 //Sends SP parameters
@@ -83,7 +80,6 @@ namespace PRIDETIX.Co.In.DAL
         {
             DBUtilSQL objDBUtil = new DBUtilSQL();
             DataSet UpdatedDS = new DataSet();
-            UserDOM userDom = new UserDOM();
             try
             {
                 //Sends SP parameters
@@ -100,7 +96,6 @@ namespace PRIDETIX.Co.In.DAL
         {
             DBUtilSQL objDBUtil = new DBUtilSQL();
             DataSet ForgetDS = new DataSet();
-            UserDOM userDom = new UserDOM();
             try
             {
                 //Sends SP parameters
@@ -117,7 +112,6 @@ namespace PRIDETIX.Co.In.DAL
         {
             DBUtilSQL objDBUtil = new DBUtilSQL();
             DataSet ResetDS = new DataSet();
-            UserDOM userDom = new UserDOM();
             try
             {
                 //Sends SP parameters
